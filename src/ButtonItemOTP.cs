@@ -36,8 +36,7 @@ public class ButtonItemOTP : MonoBehaviour
 
         Database.Instance.RemoveAccount(this.mData);
 
-        // Destroys only this component; the row's GameObject is not destroyed.
-        DestroyObject(this);
+        DestroyObject(gameObject);
 
         if (isGoToLogin)
         {

@@ -31,6 +31,7 @@ public class LLoginSub : UILayer
     public override void ShowLayer()
     {
         base.ShowLayer();
+        WebServiceController.Instance.OnWebServiceResponse += OnWebServiceResponse;
 
         inpUsername.text = "";
         inpPass.text = "";
@@ -58,6 +59,53 @@ public class LLoginSub : UILayer
     public override void HideLayer()
     {
         base.HideLayer();
+        WebServiceController.Instance.OnWebServiceResponse -= OnWebServiceResponse;
+    }
+
+    private void OnWebServiceResponse(WebServiceCode.Code code, WebServiceStatus.Status status, string data, string baseData)
+    {
+        switch (code)
+        {
+            case WebServiceCode.Code.LoginSub:
+                UILayerController.Instance.HideLoading();
+                if (status == WebServiceStatus.Status.OK)
+                {
+                    currAcc = JsonUtility.FromJson<WSLoginData>(data);
+                    gOTP.SetActive(true);
+                }
+                else if (status != WebServiceStatus.Status.SERVER_EXCEPTION)
+                {
+                    // Error 111 asks for a captcha, as on the main login.
+                    WSBaseResponseData baseEx = JsonUtility.FromJson<WSBaseResponseData>(baseData);
+                    if (baseEx != null && baseEx.error == 111)
+                    {
+                        gCapcha.SetActive(true);
+                        StartCoroutine(Common.LoadImageFromBase64(imgCapcha, baseEx.data, 0));
+                    }
+                }
+                break;
+            case WebServiceCode.Code.LoginOTPSub:
+                UILayerController.Instance.HideLoading();
+                if (status == WebServiceStatus.Status.OK)
+                {
+                    // The confirmed account joins the saved list, built as LLogin builds one.
+                    WSResponseData response = JsonUtility.FromJson<WSResponseData>(data);
+                    Database.Instance.dLocal.dLocalModel.Add(new DLocalModel()
+                    {
+                        userName = currAcc.Username,
+                        token = currAcc.SecretKey,
+                        deviceId = SystemInfo.deviceUniqueIdentifier,
+                        userId = currAcc.UserId,
+                        OTP = response.otp,
+                        lastname = response.lastname,
+                        phone = currAcc.PhoneNumber
+                    });
+                    Database.Instance.SaveLocalData();
+                    Close();
+                    UILayerController.Instance.GetLayer<LMainOTP>().LoadData(Database.Instance.dLocal.curAcc);
+                }
+                break;
+        }
     }
 
     public void ButtonLoginClickListener()

@@ -233,6 +233,22 @@ public class LMainOTP : UILayer
     public void LoadData(DLocalModel mData)
     {
         txtName.text = Common.SetSizeString("Tài khoản: ", 35) + Common.FillColorString(mData.lastname, Common.HEX_GREEN);
+        // One row per saved account; the old rows go first.
+        foreach (ButtonItemOTP item in ItemOtps)
+        {
+            if (item != null)
+            {
+                Destroy(item.gameObject);
+            }
+        }
+        ItemOtps.Clear();
+        foreach (DLocalModel model in Database.Instance.dLocal.dLocalModel)
+        {
+            ButtonItemOTP item = Instantiate(gItemPrefabs, parent).GetComponent<ButtonItemOTP>();
+            item.gameObject.SetActive(true);
+            item.Init(new WSLoginData { Username = mData.userName }, model);
+            ItemOtps.Add(item);
+        }
         animLoad.SetBool("isLoad", false);
         CaculatorOTP();
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class SendRequest
 {
 	//Send login request
-	public static void SendLoginRequest(string userName, string pass, string capcha, bool isFacebook, string tokenFB = "")
+	public static void SendLoginRequest(string userName, string pass, string capcha, bool isFacebook = false, string tokenFB = "")
 	{
 		// For password logins tokenFB keeps its empty default; IsFacebooklogin tells the server
 		// which credential to check.

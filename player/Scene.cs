@@ -104,7 +104,12 @@ public static class Scene
             }
             else if (typeof(Component).IsAssignableFrom(fieldType))
             {
-                field.SetValue(component, Build(fieldType, field.Name, holder, true));
+                Component element = Build(fieldType, field.Name, holder, true);
+                if (element is Button)
+                {
+                    element.gameObject.AddComponent<Image>().sprite = Blank(field.Name, 1);
+                }
+                field.SetValue(component, element);
             }
             else if (fieldType == typeof(Sprite[]))
             {

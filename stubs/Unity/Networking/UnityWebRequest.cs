@@ -18,8 +18,6 @@ namespace UnityEngine.Networking
 
         public string error { get; private set; }
 
-        public long responseCode { get; private set; }
-
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
         UnityWebRequest(HttpMethod method, string url, HttpContent content)
@@ -50,10 +48,9 @@ namespace UnityEngine.Networking
             {
                 if (task.IsCompletedSuccessfully)
                 {
-                    responseCode = (long)task.Result.StatusCode;
                     downloadHandler.text = task.Result.Content.ReadAsStringAsync().Result;
-                    isHttpError = responseCode >= 400;
-                    error = isHttpError ? "HTTP/1.1 " + responseCode + " " + task.Result.ReasonPhrase : null;
+                    isHttpError = !task.Result.IsSuccessStatusCode;
+                    error = isHttpError ? "HTTP/1.1 " + (int)task.Result.StatusCode + " " + task.Result.ReasonPhrase : null;
                 }
                 else
                 {

@@ -3,6 +3,5 @@ namespace Facebook.Unity
 {
     public interface IResult
     {
-        string Error { get; }
     }
 }

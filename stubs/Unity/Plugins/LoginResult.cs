@@ -8,8 +8,6 @@ namespace Facebook.Unity
             AccessToken = accessToken;
         }
 
-        public string Error => null;
-
         public AccessToken AccessToken { get; }
     }
 }

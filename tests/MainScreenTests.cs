@@ -12,6 +12,10 @@ public class MainScreenTests : AppTest
     [Fact]
     public void OtpIsTheAccountsEightDigitsForThisMinuteAndCopies()
     {
+        while (DateTime.UtcNow.Second > 55)
+        {
+            System.Threading.Thread.Sleep(200);
+        }
         Start();
         Login("player1");
         LMainOTP main = Layer<LMainOTP>();

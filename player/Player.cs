@@ -69,7 +69,7 @@ public class Player
             {
                 Wait(float.Parse(action.Substring(5), CultureInfo.InvariantCulture));
             }
-            else if (action.Contains('=') && action.IndexOf('=') < (action.IndexOf(' ') + 1 == 0 ? int.MaxValue : action.IndexOf(' ')))
+            else if (action.Split(' ')[0].Contains('='))
             {
                 int equals = action.IndexOf('=');
                 Type(action.Substring(0, equals), action.Substring(equals + 1));

@@ -40,9 +40,12 @@ public class ButtonItemOTP : MonoBehaviour
 
         if (isGoToLogin)
         {
+            // The last account is gone, so nothing logs in by itself on the next start.
+            Database.Instance.dLocal.curAcc = null;
             mOTP.animLoad.SetBool("isLoad", false);
             UILayerController.Instance.GotoLogin();
         }
+        Database.Instance.SaveLocalData();
 
     }
 }

@@ -52,6 +52,9 @@ public class LLogin : UILayer
     public override void ShowLayer()
     {
         base.ShowLayer();
+        // HideLayer removes the Facebook handler, so each show attaches it again, once.
+        FacebookManager.Instance.OnFacebookResult -= OnFacebookResult;
+        FacebookManager.Instance.OnFacebookResult += OnFacebookResult;
         inpUsername.text = "";
         inpPass.text = "";
 
@@ -241,6 +244,8 @@ public class LLogin : UILayer
                                 lastname = response.lastname,
                                 phone = curLoginData.PhoneNumber
                             };
+                            // A saved entry of the same user gives way to the new one.
+                            Database.Instance.RemoveAccount(Database.Instance.GetAccountByID(curLoginData.UserId));
                             Database.Instance.dLocal.dLocalModel.Add(model);
                         }
                         else
@@ -274,8 +279,9 @@ public class LLogin : UILayer
                                 if (curLoginData != null)
                                 {
                                     // A known account is replaced by a new model built from the
-                                    // fresh login, with the server date set; the old entry in the
-                                    // list is not updated here.
+                                    // fresh login, with the server date set, in the old entry's
+                                    // place in the list.
+                                    int index = Database.Instance.dLocal.dLocalModel.IndexOf(model);
                                     model = new DLocalModel()
                                     {
                                         dateTime = response.GetDateTime(),
@@ -287,6 +293,7 @@ public class LLogin : UILayer
                                         lastname = response.lastname,
                                         phone = curLoginData.PhoneNumber
                                     };
+                                    Database.Instance.dLocal.dLocalModel[index] = model;
                                 }
                             }
                         }

@@ -59,7 +59,7 @@ public class LMainOTP : UILayer
         StartCoroutine(CheckLogin());
     }
 
-    public virtual void OnLayerReOpenDone()
+    public override void OnLayerReOpenDone()
     {
         base.OnLayerReOpenDone();
         CaculatorOTP();
@@ -71,9 +71,8 @@ public class LMainOTP : UILayer
         xoClock.OnCountDownComplete -= OnCountDownComplete;
         WebServiceController.Instance.OnWebServiceResponse -= OnWebServiceResponse;
         Database.Instance.OnUserUpdateEvent -= OnUserUpdateEvent;
-        // StopCoroutine with a new CheckLogin() iterator does not match the running one, so the
-        // five-minute loop keeps going.
-        StopCoroutine(CheckLogin());
+        // CheckLogin is this layer's only coroutine: the five-minute loop stops here.
+        StopAllCoroutines();
     }
 
     private void OnCountDownComplete()

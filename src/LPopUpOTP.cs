@@ -42,8 +42,8 @@ public class LPopUpOTP : UILayer
     }
     public void TextOTPValueChange()
     {
-        btAccept.interactable = !string.IsNullOrEmpty(txtBtLoginOTP.text);
-        txtBtLoginOTP.text = txtBtLoginOTP.text.ToUpper();
+        btAccept.interactable = !string.IsNullOrEmpty(inpOTP.text);
+        inpOTP.text = inpOTP.text.ToUpper();
     }
     public void ButtonConfirmClickListener()
     {

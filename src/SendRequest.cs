@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class SendRequest
@@ -39,22 +40,22 @@ public class SendRequest
 	public static void SendLoginOTPRequest(string userId, string code, string token, string userName)
 	{
 		// Only this OTP login attaches the controller's device token; the sub variant below sends
-		// no DeviceToken.
+		// an empty DeviceToken.
 		SLoginOTPRequest request = new SLoginOTPRequest() { Username = userName, Code = code, Token = token, Userid = userId, DeviceToken = WebServiceController.Instance.tokenDevice };
 		WebServiceController.Instance.SendPostRequest(WebServiceCode.Code.LoginOTP, request);
 	}
 	
 	public static void SendLoginSubRequest(string userName, string pass, string capcha)
 	{
-		// Unlike SendLoginRequest, IsFacebooklogin and FacebookToken are not set here.
-		SLoginRequest request = new SLoginRequest() { Password = pass, Username = userName, Capcha = capcha };
+		// As a password login of SendLoginRequest: no Facebook flag and an empty FacebookToken.
+		SLoginRequest request = new SLoginRequest() { Password = pass, Username = userName, Capcha = capcha, FacebookToken = "" };
 		WebServiceController.Instance.SendPostRequest(WebServiceCode.Code.LoginSub, request);
 	}
 	
 	//Send login OTP sub request
 	public static void SendLoginOTPSubRequest(string userId, string code, string token, string userName)
 	{
-		SLoginOTPRequest request = new SLoginOTPRequest() { Username = userName, Code = code, Token = token, Userid = userId};
+		SLoginOTPRequest request = new SLoginOTPRequest() { Username = userName, Code = code, Token = token, Userid = userId, DeviceToken = "" };
 		WebServiceController.Instance.SendPostRequest(WebServiceCode.Code.LoginOTPSub, request);
 	}
 
@@ -136,10 +137,10 @@ public class SendRequest
 	public static void SendTransferGoUserRequest(string id, string name, double money, string otp, string note)
 	{
 			
-		// Amount is sent as money.ToString(), for example 1500 becomes "1500".
+		// Amount is sent with the invariant culture, for example 1500.5 becomes "1500.5" on any device.
 		STransferGoToUserRequest request = new STransferGoToUserRequest()
 		{
-			Amount = money.ToString(), EffectedUserID = id, Otp = otp, EffectedUserName = name, Note = note
+			Amount = money.ToString(CultureInfo.InvariantCulture), EffectedUserID = id, Otp = otp, EffectedUserName = name, Note = note
 		};
 		WebServiceController.Instance.SendPostRequest(WebServiceCode.Code.TransferGOToUser, request);
 	}
@@ -150,7 +151,7 @@ public class SendRequest
 			
 		STransferGoToAgentRequest request = new STransferGoToAgentRequest()
 		{
-			Amount = money.ToString(), EffectedUserName = name, Otp = otp, Note = note
+			Amount = money.ToString(CultureInfo.InvariantCulture), EffectedUserName = name, Otp = otp, Note = note
 		};
 		WebServiceController.Instance.SendPostRequest(WebServiceCode.Code.TransferGOToAgent, request);
 	}

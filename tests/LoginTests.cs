@@ -46,6 +46,31 @@ public class LoginTests : AppTest
     }
 
     [Fact]
+    public void LoginToASavedAccountLeavesOneFreshEntryOfIt()
+    {
+        Start();
+        Login("player1");
+        // A key the server no longer takes: the next start's login is refused.
+        Database.Instance.dLocal.curAcc.token = "bad";
+        Database.Instance.SaveLocalData();
+        Start();
+        Login("player2");
+        Run("LMainOTP.ButtonOutAccClickListener");
+        // No current account left: player1's entry is still saved.
+        Login("player1");
+        Assert.Same(Database.Instance.dLocal.curAcc, Assert.Single(Database.Instance.dLocal.dLocalModel));
+
+        Database.Instance.dLocal.curAcc.token = "bad";
+        Database.Instance.SaveLocalData();
+        Start();
+        Assert.True(IsTop(UILayerKey.LLogin));
+        Login("player1");
+        DLocalModel saved = Assert.Single(Database.Instance.dLocal.dLocalModel);
+        Assert.Same(Database.Instance.dLocal.curAcc, saved);
+        Assert.NotEqual("bad", saved.token);
+    }
+
+    [Fact]
     public void EmptyFieldsAndAWrongPasswordAreRefused()
     {
         Start();

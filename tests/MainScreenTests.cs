@@ -114,8 +114,16 @@ public class MainScreenTests : AppTest
 
         Assert.DoesNotContain("agent1", Run("ButtonItemOTP#2.ButtonItemClickListener"));
         Assert.Single(Database.Instance.dLocal.dLocalModel);
-        Run("ButtonItemOTP.ButtonItemClickListener");
+
+        // Removals are saved: a new start keeps them.
+        Start();
+        Assert.Equal("player1", Assert.Single(Database.Instance.dLocal.dLocalModel).userName);
+        main = Layer<LMainOTP>();
+        Run("LMainOTP.ButtonShowClickListner", "LMainOTP.ButtonLoadClickListener true", "ButtonItemOTP.ButtonItemClickListener");
         Assert.True(IsTop(UILayerKey.LLogin));
         Assert.False(main.animLoad.GetBool("isLoad"));
+        Start();
+        Assert.True(IsTop(UILayerKey.LLogin));
+        Assert.Empty(Database.Instance.dLocal.dLocalModel);
     }
 }

@@ -71,7 +71,7 @@ public class LHistory : UILayer
         UILayerController.Instance.ShowLoading();
         // acc comes from Init. Types from HistoryProfit (5) upward use the manual log code, so the
         // enum order decides the endpoint.
-        SendRequest.SendGetHistoryRequest(acc.userId, this.type, acc.userName, acc.token, 8, page, (int)type >= (int)HistoryType.HistoryProfit ? WebServiceCode.Code.GetLogAgentManual : WebServiceCode.Code.GetLogAgent);
+        SendRequest.SendGetHistoryRequest(acc.userId, this.type, acc.userName, acc.token, 8, page, type >= HistoryType.HistoryProfit ? WebServiceCode.Code.GetLogAgentManual : WebServiceCode.Code.GetLogAgent);
     }
 
     /// <summary>

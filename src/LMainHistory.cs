@@ -92,8 +92,8 @@ public class LMainHistory : UILayer
         // enum's order.
         type = (LHistory.HistoryType)idx;
         UILayerController.Instance.ShowLoading();
-        // Asks for page 1 with 8 rows; indexes below 5 use the transfer log and 5 and up the
-        // manual log.
-        SendRequest.SendGetHistoryRequest(acc.userId, type, acc.userName, acc.token, 8, 1, idx < 5 ? WebServiceCode.Code.GetLogAgent : WebServiceCode.Code.GetLogAgentManual);
+        // Asks for page 1 with 8 rows; types below HistoryProfit use the transfer log and the
+        // others the manual log.
+        SendRequest.SendGetHistoryRequest(acc.userId, type, acc.userName, acc.token, 8, 1, type < LHistory.HistoryType.HistoryProfit ? WebServiceCode.Code.GetLogAgent : WebServiceCode.Code.GetLogAgentManual);
     }
 }

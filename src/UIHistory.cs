@@ -43,7 +43,7 @@ public class UIHistory : MonoBehaviour
     {
         // Same threshold as LHistory: types below HistoryProfit open transfer details, others
         // manual ones. Only the field filled by the matching Load is set.
-        if((int)type < (int)LHistory.HistoryType.HistoryProfit)
+        if(type < LHistory.HistoryType.HistoryProfit)
             ((LHistoryDetail)UILayerController.Instance.ShowLayer(UILayerKey.LHistoryDetail)).Init(this.data, this.type);
         else
             ((LHistoryDetail)UILayerController.Instance.ShowLayer(UILayerKey.LHistoryDetail)).Init(this.dataManual);

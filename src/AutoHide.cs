@@ -12,10 +12,10 @@ public class AutoHide : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        StartCoroutine(WaitToReconnect());
+        StartCoroutine(WaitToHide());
     }
 
-    private IEnumerator WaitToReconnect()
+    private IEnumerator WaitToHide()
     {
         yield return new WaitForSeconds(time);
         gameObject.SetActive(false);

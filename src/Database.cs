@@ -79,7 +79,7 @@ public class Database : MonoBehaviour
 
         // Subscribed once here; the object survives scene loads, so these handlers are not added
         // again on scene change.
-        RemoteSettings.Updated += new RemoteSettings.UpdatedEventHandler(HandleRemoteUpdate);
+        RemoteSettings.Updated += HandleRemoteUpdate;
         RemoteSettings.Completed += RemoteSettingsUpdateCompleted;
     }
 
@@ -91,7 +91,7 @@ public class Database : MonoBehaviour
     public void OnApplicationQuit()
     {
         // Ends the process at once on quit, so nothing after this runs.
-        System.Diagnostics.Process.GetCurrentProcess().Kill();
+        Process.GetCurrentProcess().Kill();
     }
 
     /// <summary>
@@ -178,7 +178,7 @@ public class Database : MonoBehaviour
     public IEnumerator WaitServerSetting()
     {
         UILayerController.Instance.ShowLoading(false);
-        if (UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable)
+        if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             LPopup.OpenPopup("THÔNG BÁO", "Có lỗi khi cập nhật dữ liệu! Xin vui lòng thử lại!", ReconnectInterNet, false, -1);
         }
@@ -333,8 +333,7 @@ public class LocalDatabase
     {
         // Needs curAcc set and matches by userName, not userId; if nothing matches, Remove(null)
         // changes nothing and curAcc is still cleared.
-        DLocalModel dLocalModel1 = dLocalModel.FirstOrDefault(a => a.userName.Equals(curAcc.userName));
-        dLocalModel.Remove(dLocalModel1);
+        dLocalModel.Remove(dLocalModel.FirstOrDefault(a => a.userName.Equals(curAcc.userName)));
 
         curAcc = null;
     }
@@ -368,14 +367,14 @@ public class LocalDatabase
     public void AddUser(WSSubLoginData us)
     {
         //check exits
-        WSSubLoginData a1 = users.FirstOrDefault(a => a.id.Equals(us.id));
-        if (a1 != null)
+        WSSubLoginData user = users.FirstOrDefault(a => a.id.Equals(us.id));
+        if (user != null)
         {
-            a1.id = us.id;
-            a1.username = us.username;
-            a1.displayname = us.displayname;
-            a1.level = us.level;
-            a1.phone = us.phone;
+            user.id = us.id;
+            user.username = us.username;
+            user.displayname = us.displayname;
+            user.level = us.level;
+            user.phone = us.phone;
         }
         else
         {

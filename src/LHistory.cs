@@ -41,7 +41,7 @@ public class LHistory : UILayer
         base.ShowLayer();
 
         // Subscribed on show and removed on hide, so hidden layers ignore responses.
-        WebServiceController.Instance.OnWebServiceResponse += new WebServiceController.WebServiceResponseDelegate(OnWebServiceResponse);
+        WebServiceController.Instance.OnWebServiceResponse += OnWebServiceResponse;
     }
 
     public override void ReloadLayer()
@@ -63,7 +63,7 @@ public class LHistory : UILayer
     {
         base.HideLayer();
 
-        WebServiceController.Instance.OnWebServiceResponse -= new WebServiceController.WebServiceResponseDelegate(OnWebServiceResponse);
+        WebServiceController.Instance.OnWebServiceResponse -= OnWebServiceResponse;
     }
 
     public void OnSelectPage(int page)

@@ -25,11 +25,11 @@ public class LTransferGO : UILayer
     private string inputOld = "";
 
     public TypeTransfer Type = TypeTransfer.TransferToUser;
-    public UnityEngine.UI.Image imgIcon;
-    public List<UnityEngine.UI.Image> imgButton;
+    public Image imgIcon;
+    public List<Image> imgButton;
     public Sprite[] sprIcon;
     public Sprite[] selectButton;
-    public UnityEngine.UI.Text txtTitle;
+    public Text txtTitle;
     public GameObject gTab;
 
     public GameObject txtTile;
